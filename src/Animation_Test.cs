@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class Animation_Test : MonoBehaviour {
+    public GameObject Enemy;
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    /// <summary>
+    /// Puts this object under the enemy's parent at the enemy's exact pose, so the takedown
+    /// animation lines up.
+    /// </summary>
+    public void ReachEnemy()
+    {
+        this.gameObject.transform.parent = Enemy.transform.parent;
+        this.gameObject.transform.position = Enemy.transform.position;
+        this.gameObject.transform.rotation = Enemy.transform.rotation;
+    }
+
+    public void StopStealth_Attack()
+    {
+        this.gameObject.transform.parent = null;
+        // Keeps only the y part of the rotation quaternion with w = 1, which Unity normalizes, to
+        // stand the object upright again.
+        this.gameObject.transform.rotation = new Quaternion(0, gameObject.transform.rotation.y, 0, 1);
+    }
+}
