@@ -210,6 +210,7 @@ public class Game_Controller : MonoBehaviour {
 		Invoke ("Mission_Description", 0.5f);
 		Invoke ("OpenDoortobeOpened", 0.5f);
         CheckForCheckPoint();
+        SetPlayer();
 	}
 
     void CheckForCheckPoint()
@@ -264,7 +265,7 @@ public class Game_Controller : MonoBehaviour {
         {
             if (Singleton<GameController>.Instance.levelHandler)
             {
-                if (Singleton<GameController>.Instance.levelHandler.playerType == FurtherLevelHandler.PlayerType.captain)
+                if (Singleton<GameController>.Instance.levelHandler.playerType == FurtherLevelHandler.PlayerType.prisoner)
                 {
                     PlayerBody[0].GetComponent<SkinnedMeshRenderer>().material = prisnerMaterial;
                     PlayerBody[0].SetActive(true);

@@ -95,13 +95,11 @@ public class LevelSelectionUI : MonoBehaviour {
         RewardPanel.SetActive(true);
         MoreMissions.SetActive(false);
 
-        // This is written before the unlock check, so it holds the clicked number even when the
-        // level is locked.
-        PlayerPrefs.SetInt("Level", lvlNumb);
         Debug.Log("unlockedStages " + unlockedLevels);
         // lvlNumb is 1-based, so the array index is lvlNumb - 1.
         if (lvlNumb > unlockedLevels)
             return;
+        PlayerPrefs.SetInt("Level", lvlNumb);
 
         GameController.Instance.SelectedLevel = lvlNumb;
         
