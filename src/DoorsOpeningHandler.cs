@@ -16,10 +16,14 @@ public class DoorsOpeningHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Empty for now: calling it with any animator does nothing.
+    /// When a rewarded video is ready, shows it and opens the given door.
     /// </summary>
     public void OpenDoorByWatchVideo(Animator doorAnimator)
     {
-        
+        if (AdsManager.Instance.HasRewardedVideo())
+        {
+            AdsManager.Instance.ShowRewardedVideo(0, "door");
+            doorAnimator.enabled = true;
+        }
     }
 }
