@@ -27,8 +27,7 @@ public class Animation_Test : MonoBehaviour {
     public void StopStealth_Attack()
     {
         this.gameObject.transform.parent = null;
-        // Keeps only the y part of the rotation quaternion with w = 1, which Unity normalizes, to
-        // stand the object upright again.
-        this.gameObject.transform.rotation = new Quaternion(0, gameObject.transform.rotation.y, 0, 1);
+        // Keeps only the heading (the y Euler angle) to stand the object upright again.
+        this.gameObject.transform.rotation = Quaternion.Euler(0, gameObject.transform.rotation.eulerAngles.y, 0);
     }
 }

@@ -893,6 +893,10 @@ public class Game_Controller : MonoBehaviour {
 		if (TotalTime <= 100) {
 			TotalTime = 100;
 		}
+		// The next game over shows its panel again, and so does the level's timer running out,
+		// unless a lock's timer ran out: LockTime stays spent and would end the game at once.
+		GO_Chk = false;
+		Time_Chk = Lock_Chk;
 		if(Constants.isSoundOn())
 			GetComponent<AudioSource>().enabled=false;
 		Fader.SetActive(false);

@@ -96,6 +96,8 @@ public class ShootHandling : MonoBehaviour
 	{
         firstPlayer.SetActive(true);
         sniperPlayerUiPanel.SetActive(false);
+        firstPlayerUiPanel.SetActive(true);
+        firstPlayerCamera.enabled = true;
     }
 
     public void OffTipPanel()

@@ -56,6 +56,10 @@ public class MissionOneTests : Play
         Assert.Equal("YOU CAN'T ESCAPE NOW,THEIR BACKUP IS HERE.", Text("GO_Msg"));
         Do("wait 2");
         Assert.True(On("Lvl_Failed"));
+        Do("tap Game_Controller Vid_Continue_Btn", "tap Game_Controller Continue");
+        Assert.False(On("Lvl_Failed"));
+        Do("wait 104");
+        Assert.True(On("Lvl_Failed"));
     }
 
     [Fact]

@@ -101,6 +101,8 @@ public class MissionTwoTests : Play
         Do("wait 0.35");
         Assert.True(On("Player"));
         Assert.False(On("sniperPlayerUiPanel"));
+        Assert.True(On("Gameplay_Panel"));
+        Assert.True(Of<Camera>("Cam").enabled);
         Do("wait 1.2");
         Assert.True(On("levelClear"));
 
@@ -157,6 +159,7 @@ public class MissionTwoTests : Play
         Assert.Null(takedown.parent);
         Assert.Equal(0, takedown.rotation.eulerAngles.x, 3);
         Assert.Equal(0, takedown.rotation.eulerAngles.z, 3);
+        Assert.Equal(enemy.rotation.eulerAngles.y, takedown.rotation.eulerAngles.y, 3);
     }
 
     [Fact]
