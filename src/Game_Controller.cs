@@ -120,7 +120,7 @@ public class Game_Controller : MonoBehaviour {
 		T_E.text = Levels[LevelNo].EnemyPostions.Length.ToString();
 		for(int i=0;i <= Levels[LevelNo].EnemyPostions.Length-1;i++)
 		{
-			GameObject EN = Instantiate (Enemy, Levels[LevelNo].EnemyPostions[i].transform.position,Quaternion.identity) as GameObject;
+			GameObject EN = Instantiate (Enemy, Levels[LevelNo].EnemyPostions[i].transform.position,Quaternion.identity);
 			EN.transform.rotation =  Levels[LevelNo].EnemyPostions[i].transform.rotation;
 			EN.GetComponent<Enemy_Behaviour>().Enemy_E.SetActive(true);
 
@@ -482,7 +482,7 @@ public class Game_Controller : MonoBehaviour {
             switch (enemyScript.Enemy_Attack)
             {
                 case "Punch":
-                    GameObject Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                    GameObject Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     Drop.transform.position += new Vector3(0, 1, 0);
                     break;
                 case "BatAttack":
@@ -490,33 +490,33 @@ public class Game_Controller : MonoBehaviour {
                     // is swapped for Drop_Objs[4]; ranks 1, 2 and 3 cover bat, pistol and rifle.
                     if (PlayerPrefs.GetInt("Weapon") >= 1)
                     {
-                        Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                        Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        Drop = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity) as GameObject;
+                        Drop = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity);
                     }
                     Drop.transform.position += new Vector3(0, 1, 0);
                     break;
                 case "PistolFire":
                     if (PlayerPrefs.GetInt("Weapon") >= 2)
                     {
-                        Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                        Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        Drop = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(0, 0, 90)) as GameObject;
+                        Drop = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(0, 0, 90));
                     }
                     Drop.transform.position += new Vector3(0, 1, 0);
                     break;
                 case "RifleFire":
                     if (PlayerPrefs.GetInt("Weapon") >= 3)
                     {
-                        Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity) as GameObject;
+                        Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        Drop = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity) as GameObject;
+                        Drop = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity);
                     }
                     Drop.transform.position += new Vector3(0, 1, 0);
                     break;
