@@ -483,7 +483,7 @@ public class Game_Controller : MonoBehaviour {
             {
                 case "Punch":
                     GameObject Drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
-                    Drop.transform.position += new Vector3(0, 1, 0);
+                    Drop.transform.position += Vector3.up;
                     break;
                 case "BatAttack":
                     // A dropped weapon the player already owns, judged by the saved "Weapon" rank,
@@ -496,7 +496,7 @@ public class Game_Controller : MonoBehaviour {
                     {
                         Drop = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity);
                     }
-                    Drop.transform.position += new Vector3(0, 1, 0);
+                    Drop.transform.position += Vector3.up;
                     break;
                 case "PistolFire":
                     if (PlayerPrefs.GetInt("Weapon") >= 2)
@@ -507,7 +507,7 @@ public class Game_Controller : MonoBehaviour {
                     {
                         Drop = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(0, 0, 90));
                     }
-                    Drop.transform.position += new Vector3(0, 1, 0);
+                    Drop.transform.position += Vector3.up;
                     break;
                 case "RifleFire":
                     if (PlayerPrefs.GetInt("Weapon") >= 3)
@@ -518,7 +518,7 @@ public class Game_Controller : MonoBehaviour {
                     {
                         Drop = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity);
                     }
-                    Drop.transform.position += new Vector3(0, 1, 0);
+                    Drop.transform.position += Vector3.up;
                     break;
 
             }
@@ -585,7 +585,7 @@ public class Game_Controller : MonoBehaviour {
 		TotalTime -= Time.deltaTime;
 		if(Walk_Chk==true)
 		{
-			Player.transform.Translate(new Vector3(0, 0, 1)* (1) * Time.deltaTime);			
+			Player.transform.Translate(Vector3.forward * Time.deltaTime);			
 		}
 		// The cast truncates toward zero, so the timer reads 0 until TotalTime passes -1, about
 		// one second after it hits zero.
