@@ -75,7 +75,6 @@ public class Game_Controller : MonoBehaviour {
 
 	void Start ()
 	{
-        bool isBool;
         if (Instance == null)
         {
             Instance = this;
@@ -174,10 +173,9 @@ public class Game_Controller : MonoBehaviour {
 				EN.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Rifle;
 				break;
 			}
-			isBool = Levels [LevelNo].E_Pos [i].Walk;
-			if (!isBool) {
+			if (!Levels [LevelNo].E_Pos [i].Walk) {
 				EN.GetComponent<Enemy_Behaviour> ().StartState = Enemy_Behaviour.Enemy_StartState.Idle;
-			} else if(isBool == true) {
+			} else {
 				EN.GetComponent<Enemy_Behaviour> ().StartState = Enemy_Behaviour.Enemy_StartState.Walk2D;
 				EN.GetComponent<Enemy_Behaviour> ().Enemy_Destinations = new GameObject[Levels [LevelNo].E_Pos [i].Move_Pos.Length];
 				for (int p = 0; p <= Levels [LevelNo].E_Pos [i].Move_Pos.Length - 1; p++) {
@@ -375,13 +373,13 @@ public class Game_Controller : MonoBehaviour {
 		switch(L)
 		{
 		case Level_Design.Lock_Term.Laptop:
-			Lock_Scene_Changer.transform.position = new Vector3(Levels[LevelNo].Laptop_Access.transform.position.x,Levels[LevelNo].Laptop_Access.transform.position.y,Levels[LevelNo].Laptop_Access.transform.position.z);
+			Lock_Scene_Changer.transform.position = Levels[LevelNo].Laptop_Access.transform.position;
 			break;
 		case Level_Design.Lock_Term.Passcode:
-			Lock_Scene_Changer.transform.position = new Vector3(Levels[LevelNo].Passcode_Door.transform.position.x,Levels[LevelNo].Passcode_Door.transform.position.y,Levels[LevelNo].Passcode_Door.transform.position.z);
+			Lock_Scene_Changer.transform.position = Levels[LevelNo].Passcode_Door.transform.position;
 			break;
 		case Level_Design.Lock_Term.LockPickUp:
-			Lock_Scene_Changer.transform.position = new Vector3(Levels[LevelNo].LockPickUp_Door.transform.position.x,Levels[LevelNo].LockPickUp_Door.transform.position.y,Levels[LevelNo].LockPickUp_Door.transform.position.z);
+			Lock_Scene_Changer.transform.position = Levels[LevelNo].LockPickUp_Door.transform.position;
 			break;
 		}
 	}
@@ -928,8 +926,7 @@ public class Game_Controller : MonoBehaviour {
 	{
 		if (Levels [LevelNo].Door_forPickuP != null) {
 			Levels[LevelNo].Door_forPickuP.GetComponent<Animator>().enabled=true;
-			GameObject DoorforPickup = Levels[LevelNo].Door_forPickuP;
-			StartCoroutine (Make_Carve(DoorforPickup));
+			StartCoroutine (Make_Carve(Levels[LevelNo].Door_forPickuP));
 		}
 	}
     /// <summary>
@@ -950,8 +947,7 @@ public class Game_Controller : MonoBehaviour {
 	{
 		if (Levels [LevelNo].Doorfor_Pass != null) {
 			Levels [LevelNo].Doorfor_Pass.GetComponent<Animator> ().enabled = true;
-			GameObject DoorforPass = Levels [LevelNo].Doorfor_Pass;
-			StartCoroutine (Make_Carve (DoorforPass));
+			StartCoroutine (Make_Carve (Levels [LevelNo].Doorfor_Pass));
 		}
 	}
 
