@@ -106,9 +106,9 @@ public class LevelSelectionUI : MonoBehaviour {
         // The first child of every stage's parent is hidden, then shown only for the picked level.
         for (int j = 0; j < stagesArray.Length; j++)
         {
-            stagesArray[j].gameObject.transform.parent.transform.GetChild(0).transform.transform.gameObject.SetActive(false);
+            stagesArray[j].transform.parent.GetChild(0).gameObject.SetActive(false);
         }
-        stagesArray[lvlNumb - 1].gameObject.transform.parent.transform.GetChild(0).transform.transform.gameObject.SetActive(true);
+        stagesArray[lvlNumb - 1].transform.parent.GetChild(0).gameObject.SetActive(true);
         RewardPanel.SetActive(true);
 
     }
@@ -134,10 +134,10 @@ public class LevelSelectionUI : MonoBehaviour {
         // A SelectedLevel of 0 means nothing is picked, and indexing with it would give -1.
         if (Selected != 0)
         {
-            stagesArray[GameController.Instance.SelectedLevel - 1].gameObject.transform.parent.transform.GetChild(0).transform.transform.gameObject.SetActive(false);
+            stagesArray[GameController.Instance.SelectedLevel - 1].transform.parent.GetChild(0).gameObject.SetActive(false);
             for (int j = 0; j < stagesArray.Length; j++)
             {
-                stagesArray[j].gameObject.transform.parent.transform.GetChild(0).transform.transform.gameObject.SetActive(false);
+                stagesArray[j].transform.parent.GetChild(0).gameObject.SetActive(false);
             }
         }
     }
